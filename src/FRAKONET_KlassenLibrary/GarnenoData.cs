@@ -41,6 +41,7 @@ namespace TalriTra
         {
             if (data.Length < offset + b.Length)
                 Array.Resize<byte>(ref data, offset + b.Length);
+            b = GarnenoData.getBytes(b, 0, b.Length, swap);
             Array.Copy(b, 0, data, offset, b.Length);
         }
 
