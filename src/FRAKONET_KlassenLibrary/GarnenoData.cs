@@ -52,7 +52,8 @@ namespace TalriTra
 
         static public void wByte(ref byte[] data, byte w, UInt16 offset)
         {
-            Array.Resize<byte>(ref data, offset + 1);
+            if (data.Length < offset + 1)
+                Array.Resize<byte>(ref data, offset + 1);
             data[offset] = w;
         }
 
@@ -66,7 +67,8 @@ namespace TalriTra
         {
             byte[] b = BitConverter.GetBytes(w);
             b = GarnenoData.getBytes(b, 0, 2, true);
-            Array.Resize<byte>(ref data, offset + b.Length);
+            if (data.Length < offset + b.Length)
+                Array.Resize<byte>(ref data, offset + b.Length);
             b.CopyTo(data, offset);
         }
 
@@ -80,7 +82,8 @@ namespace TalriTra
         {
             byte[] b = BitConverter.GetBytes(w);
             b = GarnenoData.getBytes(b, 0, 4, true);
-            Array.Resize<byte>(ref data, offset + b.Length);
+            if (data.Length < offset + b.Length)
+                Array.Resize<byte>(ref data, offset + b.Length);
             b.CopyTo(data, offset);
         }
 
@@ -94,7 +97,8 @@ namespace TalriTra
         {
             byte[] b = BitConverter.GetBytes(w);
             b = GarnenoData.getBytes(b, 0, 4, true);
-            Array.Resize<byte>(ref data, offset + b.Length);
+            if (data.Length < offset + b.Length)
+                Array.Resize<byte>(ref data, offset + b.Length);
             b.CopyTo(data, offset);
         }
 
@@ -108,7 +112,8 @@ namespace TalriTra
         {
             byte[] b = BitConverter.GetBytes(w);
             b = GarnenoData.getBytes(b, 0, 8, true);
-            Array.Resize<byte>(ref data, offset + b.Length);
+            if (data.Length < offset + b.Length)
+                Array.Resize<byte>(ref data, offset + b.Length);
             b.CopyTo(data, offset);
         }
 
@@ -156,7 +161,8 @@ namespace TalriTra
             Array.Resize<byte>(ref ascii, Anzahl);
             if (convert)
                 ascii = Encoding.Convert(Encoding.GetEncoding(1252), Encoding.GetEncoding(850), ascii);
-            Array.Resize<byte>(ref data, Offset + ascii.Length);
+            if (data.Length < Offset + ascii.Length)
+                Array.Resize<byte>(ref data, Offset + ascii.Length);
             ascii.CopyTo(data, Offset);
         }
 

@@ -35,6 +35,15 @@ namespace TalriTra.Tests
             Assert.Equal(0x89ABCDEF, GarnenoData.rUInt32(Daten, 3));
             Assert.Equal(1.5f, GarnenoData.rSingle(Daten, 7));
             Assert.Equal(-2.25, GarnenoData.rDouble(Daten, 11));
+
+            // Schreiben mitten in einen längeren Puffer lässt die folgenden Felder stehen
+            GarnenoData.wDouble(ref Daten, 0.5, 0);
+            GarnenoData.wSingle(ref Daten, -1.5f, 7);
+            GarnenoData.wUInt32(ref Daten, 0x04050607, 3);
+            GarnenoData.wUInt16(ref Daten, 0x0203, 1);
+            GarnenoData.wString(ref Daten, "A", 0, 1);
+            GarnenoData.wByte(ref Daten, 0x2A, 11);
+            Assert.Equal("41-02-03-04-05-06-07-BF-C0-00-00-2A-02-00-00-00-00-00-00", BitConverter.ToString(Daten));
         }
 
         [Fact]
