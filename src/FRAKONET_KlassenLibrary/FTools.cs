@@ -23,7 +23,7 @@ namespace TalriTra
             Byte[] T = new Byte[8];
 
             for (Int32 Ins = 0; Ins <= 4; Ins++)
-                T[4 - Ins] = (Byte)B[Ins];
+                T[4 - Ins] = B[Ins];
             if ((T[4] & 0x80) > 0)
                 for (Int32 Ins = 5; Ins <= 7; Ins++)
                     T[Ins] = 0xFF;
@@ -58,7 +58,7 @@ namespace TalriTra
             Byte[] T = new Byte[8];
 
             for (Int32 Ins = 0; Ins <= 5; Ins++)
-                T[5 - Ins] = (Byte)B[Ins];
+                T[5 - Ins] = B[Ins];
             if ((T[5] & 0x80) > 0)
                 for (Int32 Ins = 6; Ins <= 7; Ins++)
                     T[Ins] = 0xFF;
@@ -78,12 +78,12 @@ namespace TalriTra
         {
             Byte[] T = new Byte[8];
 
-            T[3] = (Byte)B[0];
-            T[2] = (Byte)B[1];
-            T[1] = (Byte)B[2];
-            T[0] = (Byte)B[3];
-            T[5] = (Byte)B[4];
-            T[4] = (Byte)B[5];
+            T[3] = B[0];
+            T[2] = B[1];
+            T[1] = B[2];
+            T[0] = B[3];
+            T[5] = B[4];
+            T[4] = B[5];
             // 3 2 1 0 5 4
             return BitConverter.ToInt64(T, 0);
         }

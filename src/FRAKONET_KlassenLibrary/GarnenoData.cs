@@ -47,7 +47,7 @@ namespace TalriTra
 
         static public byte rByte(byte[] data, UInt16 offset)
         {
-            return (byte)data[offset];
+            return data[offset];
         }
 
         static public void wByte(ref byte[] data, byte w, UInt16 offset)
